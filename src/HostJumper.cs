@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback type with no arguments.
+/// </summary>
+public delegate void JumpDelegate();
