@@ -1,0 +1,64 @@
+// Stand-in for Unity's UI (UnityEngine.UI) and event system (UnityEngine.EventSystems): only the members
+// that src/ calls. Nothing is drawn, and no event system runs: the host calls the handlers as Unity's would.
+namespace UnityEngine.UI
+{
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = new Color(1, 1, 1, 1);
+        public float fillAmount = 1;
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+    }
+
+    public class Text : Behaviour
+    {
+        public string text = string.Empty;
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable = true;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public Vector2 position;
+        public Camera pressEventCamera;
+    }
+
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDropHandler : IEventSystemHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+}
