@@ -192,6 +192,18 @@ public class TurretPanel : MonoBehaviour
         SwitchEffect.gameObject.SetActive(true);
     }
 
+    public void Open()
+    {
+        gameObject.SetActive(true);
+        SelectionPanel.gameObject.SetActive(false);
+        Bottom.gameObject.SetActive(false);
+        Settings.gameObject.SetActive(false);
+        Help.gameObject.SetActive(false);
+        Rank.gameObject.SetActive(false);
+
+        Refresh();
+    }
+
     public void Close()
     {
         gameObject.SetActive(false);
