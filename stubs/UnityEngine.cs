@@ -299,7 +299,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The host's frame loop. Each frame: Awake for components newly active, Start before a component's
-    /// first frame, the coroutines, LateUpdate, then a level that Application.LoadLevel asked for.
+    /// first frame, the coroutines, LateUpdate, then a level that Application.LoadLevel asked for. Only
+    /// enabled components of active objects take part.
     /// </summary>
     public static class EngineLoop
     {
@@ -318,11 +319,6 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Wake();
-            // As in Unity, a deactivated object's coroutines stop.
-            foreach (GameObject inactive in objects.Where(o => !o.activeInHierarchy).ToList())
-            {
-                inactive.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.routines.Clear());
-            }
             foreach (MonoBehaviour behaviour in Live().Where(b => !b.started))
             {
                 behaviour.started = true;
@@ -378,7 +374,7 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Live()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken && !b.destroyed).ToList();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
         }
 
         private static void Call(MonoBehaviour behaviour, string message)

@@ -145,7 +145,7 @@ public class TurretScreenTests
         Assert.Contains("开始", tutorial.Hint.text);
         Assert.True(Shown(tutorial.Arrow));
         Assert.Equal(tutorial.StartLevelPos, tutorial.Arrow.localPosition);
-        Assert.Same(tutorial.Container, Scenes.StartLevelButton.parent);
+        Assert.Same(tutorial.Container, tutorial.StartLevelBtn.parent);
     }
 
     [Fact]

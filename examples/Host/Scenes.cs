@@ -18,7 +18,6 @@ public static class Scenes
     public static ShopPanel ShopPanel;
     public static TutorialPanel TutorialPanel;
     public static FightPanel FightPanel;
-    public static Transform TurretButton, StartLevelButton;
 
     // Added by StartBattle.
     public static GameManager GameManager;
@@ -69,10 +68,10 @@ public static class Scenes
 
         ChapterSelect = Ui<ChapterSelect>("ChapterSelect", canvas);
         ChapterSelect.SelectedTurrets = Slots(ChapterSelect.transform);
-        StartLevelButton = Ui("StartLevelBtn", ChapterSelect.transform).transform;
+        Transform startLevelButton = Ui("StartLevelBtn", ChapterSelect.transform).transform;
         Transform bottom = Ui("Bottom", canvas).transform;
-        TurretButton = Ui("TurretBtn", bottom).transform;
-        ChapterSelect.CanUnlockBadge = Ui("CanUnlock", TurretButton).transform;
+        Transform turretButton = Ui("TurretBtn", bottom).transform;
+        ChapterSelect.CanUnlockBadge = Ui("CanUnlock", turretButton).transform;
         ChapterSelect.CanUnlockText = Ui<Text>("Text", ChapterSelect.CanUnlockBadge);
 
         TurretPanel = Ui("TurretPanel", canvas, false).AddComponent<TurretPanel>();
@@ -117,11 +116,11 @@ public static class Scenes
         t.Turret3 = FightPanel.TurretIcons[2].transform;
         t.Skill1 = Ui("Skill1", skills).transform;
         t.Skill2 = Ui("Skill2", skills).transform;
-        t.TurretButton = TurretButton;
+        t.TurretButton = turretButton;
         t.CrystalButton = TurretPanel.TurretButtons[(int)TurretType.Crystal].transform;
         t.SecondTurretDropArea = TurretPanel.SelectedTurrets[1].transform;
         t.TurretPanelCloseBtn = closeButton;
-        t.StartLevelBtn = StartLevelButton;
+        t.StartLevelBtn = startLevelButton;
         t.DragTurret = TurretPanel.DragObject.transform;
         t.Skill1Pos = new Vector3(-300, -200, 0);
         t.Turret2Pos = new Vector3(300, -120, 0);
