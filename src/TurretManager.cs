@@ -60,6 +60,5 @@ public class TurretManager : MonoBehaviour
         }
 
         instance.currentTurretId = id;
-        Debug.Log(string.Format("turret in use: {0} level {1}{2}", id, level, byPlayer ? " (switched)" : string.Empty));
     }
 }

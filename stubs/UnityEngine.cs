@@ -407,7 +407,7 @@ namespace UnityEngine
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-            return new ResourceRequest { asset = file == null ? null : new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) } };
+            return new ResourceRequest { asset = file == null ? null : new TextAsset { bytes = File.ReadAllBytes(file) } };
         }
 
         public static AsyncOperation UnloadUnusedAssets()
