@@ -6,7 +6,14 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Color color = new Color(1, 1, 1, 1);
-        public float fillAmount = 1;
+        float fill = 1;
+
+        // Kept within 0..1, as Unity's Image does.
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = value < 0 ? 0 : value > 1 ? 1 : value; }
+        }
 
         public RectTransform rectTransform
         {

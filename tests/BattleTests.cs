@@ -57,7 +57,7 @@ public class BattleTests
         Play.Frames(4);
         Assert.All(icons.Take(3), i => Assert.InRange(i.CdMask.fillAmount, 0.3f, 0.5f));
         Play.Frames(4);
-        Assert.All(icons.Take(3), i => Assert.True(i.CdMask.fillAmount <= 0));
+        Assert.All(icons.Take(3), i => Assert.Equal(0f, i.CdMask.fillAmount));
 
         // Neither the turret in use nor an empty slot starts a cooldown.
         icons[1].OnPointerClick(pointer);
