@@ -64,10 +64,6 @@ namespace UnityEngine
             transform.gameObject = this;
             this.components.Add(transform);
             EngineLoop.objects.Add(this);
-            foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-            {
-                AddComponent(type);
-            }
         }
 
         public Transform transform { get; private set; }
@@ -647,13 +643,13 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// No sound plays here.
+    /// </summary>
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
