@@ -182,9 +182,9 @@ public class TurretPanel : MonoBehaviour
         }
 
         // TurretTransforms holds three models per turret, one per level. For example, turret 4 at
-        // level 2 uses index 4*3+1 = 13, and level 0 shows the level-1 model.
+        // level 2 uses index 4*3+1 = 13, and level 0 uses the level-1 model.
         int index = SelectedTurret * 3 + (level == 0 ? 0 : level - 1);
-        TurretTransforms[index].gameObject.SetActive(true);
+        TurretTransforms[index].gameObject.SetActive(show);
 
         AudioManager.SpawnFx(SwitchSound);
         SwitchEffect.gameObject.SetActive(false);

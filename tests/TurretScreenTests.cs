@@ -67,7 +67,7 @@ public class TurretScreenTests
         Assert.Equal("解锁", Panel.UnlockBtnText.text);
 
         Card(TurretType.Mortar).OnPointerClick(pointer);
-        Assert.Equal(new[] { "model_2_1" }, ShownModels());
+        Assert.Empty(ShownModels());
         Assert.False(Panel.UnlockBtn.interactable);
         Assert.Equal("3关解锁", Panel.UnlockBtnText.text);
 
