@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows short UI effects from the "UISkill" pool. The static calls do nothing when no instance
-/// exists.
+/// exists or its Start has not yet looked up the pool.
 /// </summary>
 public class UISkillManager : MonoBehaviour
 {
@@ -32,7 +32,7 @@ public class UISkillManager : MonoBehaviour
 
     public static void ShowDoubleCoin()
     {
-        if (instance == null)
+        if (instance == null || instance.uiSkillPool == null)
         {
             return;
         }
@@ -45,7 +45,7 @@ public class UISkillManager : MonoBehaviour
 
     public static void DespawnHud(Transform hud)
     {
-        if (instance == null)
+        if (instance == null || instance.uiSkillPool == null)
         {
             return;
         }

@@ -160,7 +160,10 @@ public class BattleTests
     public void DoubleCoinIsSpawnedFromThePoolAndDespawnedTwoSecondsLater()
     {
         Play.ToMainScreen();
-        ToBattle();
+        Scenes.StartBattle();
+        // Before the manager's Start has found its pool, the call is skipped.
+        UISkillManager.ShowDoubleCoin();
+        Play.Frames(1);
         SpawnPool pool = PoolManager.Pools["UISkill"];
         pool.transform.position = new Vector3(5, 5, 0);
 
