@@ -160,10 +160,7 @@ public class BattleTests
     public void DoubleCoinIsSpawnedFromThePoolAndDespawnedTwoSecondsLater()
     {
         Play.ToMainScreen();
-        Scenes.StartBattle();
-        // Before the manager's Start has found its pool, the call is skipped.
-        UISkillManager.ShowDoubleCoin();
-        Play.Frames(1);
+        ToBattle();
         SpawnPool pool = PoolManager.Pools["UISkill"];
         pool.transform.position = new Vector3(5, 5, 0);
 
