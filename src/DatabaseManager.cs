@@ -53,10 +53,9 @@ public class DatabaseManager : MonoBehaviour
         {
             ResourceRequest rr = Resources.LoadAsync(string.Format("Database/{0}", databases[i]));
             yield return rr;
-            Object o = rr.asset;
             // The cast assumes every asset under Database/ is a TextAsset; a missing file gives a
             // null asset and this line throws, stopping the coroutine before isInited is set.
-            byte[] tableBytes = ((TextAsset)o).bytes;
+            byte[] tableBytes = ((TextAsset)rr.asset).bytes;
             string tableStr = StringHelper.BytesToString(tableBytes, 0, tableBytes.Length);
             // Add throws on a duplicate name, so each table name in the list must be unique.
             database.Add(databases[i], HandleSingleTable(tableStr));
@@ -97,17 +96,17 @@ public class DatabaseManager : MonoBehaviour
         //更新值的信息
         for (int i = 1; i < tableAsList.Count; ++i)
         {
-            Dictionary<string, object> index = new Dictionary<string, object>();
+            Dictionary<string, object> row = new Dictionary<string, object>();
             for (int j = 0; j < keys.Count; ++j)
             {
                 // Rows shorter than the header row get null for the missing trailing columns,
                 // which the typed getters then treat as absent.
                 object value = (j > tableAsList[i].Count - 1) ? null : tableAsList[i][j];
-                index.Add(keys[j], value);
+                row.Add(keys[j], value);
             }
             // The first cell's text is the row id; a repeated id makes Add throw and aborts
             // loading.
-            table.Add(tableAsList[i][0].ToString(), index);
+            table.Add(tableAsList[i][0].ToString(), row);
         }
         return table;
     }
