@@ -17,7 +17,7 @@ public class TutorialPanel : MonoBehaviour
     public Transform Arrow, Hand;
     public Transform Main, Top, Bottom;
 
-    private Transform Turret2Parent, Turret3Parent, Skill1Parent, Skill2Parent, TurretButtonParent, AcidButtonParent, SecondTurretDropAreaParent, TurretPanelCloseBtnParent, StartLevelBtnParent, DragTurretParent;
+    private Transform Turret2Parent, Turret3Parent, Skill1Parent, Skill2Parent, TurretButtonParent, CrystalButtonParent, SecondTurretDropAreaParent, TurretPanelCloseBtnParent, StartLevelBtnParent, DragTurretParent;
 
     /// <summary>
     /// Original parents are captured in Start, before any step moves a control. Steps called
@@ -30,7 +30,7 @@ public class TutorialPanel : MonoBehaviour
         Skill1Parent = Skill1.parent;
         Skill2Parent = Skill2.parent;
         TurretButtonParent = TurretButton.parent;
-        AcidButtonParent = CrystalButton.parent;
+        CrystalButtonParent = CrystalButton.parent;
         SecondTurretDropAreaParent = SecondTurretDropArea.parent;
         TurretPanelCloseBtnParent = TurretPanelCloseBtn.parent;
         StartLevelBtnParent = StartLevelBtn.parent;
@@ -252,7 +252,7 @@ public class TutorialPanel : MonoBehaviour
         Skill1.SetParent(Skill1Parent);
         Skill2.SetParent(Skill2Parent);
         TurretButton.SetParent(TurretButtonParent);
-        CrystalButton.SetParent(AcidButtonParent);
+        CrystalButton.SetParent(CrystalButtonParent);
         SecondTurretDropArea.SetParent(SecondTurretDropAreaParent);
         TurretPanelCloseBtn.SetParent(TurretPanelCloseBtnParent);
         StartLevelBtn.SetParent(StartLevelBtnParent);
